@@ -1,0 +1,11 @@
+using System;
+
+namespace Lormerio.IO
+{
+	public class SerialParameterException : SystemException
+	{
+		public SerialParameterException(string msg): base (msg)
+		{
+		}
+	}
+}
