@@ -6,7 +6,7 @@ using Lormerio.Common;
 
 namespace Lormerio.IO
 {
-	public class SerialStream : System.IO.Stream
+	public class SerialStream : System.IO.Stream, ISerialSettings
 	{
 		private object m_handle;
 
@@ -489,7 +489,7 @@ namespace Lormerio.IO
 			get
 			{
 				// data carrier detect
-				return false;
+				return m_handle != null && ((RS232)m_handle).ModemStatus.HasFlag(RS232.ModemStatusBits.CarrierDetect);
 			}
 		}
 
@@ -524,10 +524,14 @@ namespace Lormerio.IO
 
 		public void SendBreak(uint timeout)
 		{
+			if (m_handle != null)
+				((RS232)m_handle).SendBreak((int)timeout);
 		}
 
 		public void Purge()
 		{
+			if (m_handle != null)
+				((RS232)m_handle).Purge();
 		}
 
 	}

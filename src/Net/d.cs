@@ -6,7 +6,6 @@
  * holding these types read 0 until they are set.
  */
 using Lormerio.Common;
-using LtxLib;
 using System.Runtime.CompilerServices;
 
 namespace Lormerio.Net

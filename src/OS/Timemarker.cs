@@ -33,7 +33,7 @@ namespace Lormerio.OS
 			if (oldMark <= recentMark)
 				return recentMark - oldMark;
 			else {
-				return (UInt32) (0xFFFFFFFF - (oldMark - recentMark));
+				return (UInt32) (0xFFFFFFFF - (oldMark - recentMark) + 1);
 			}
 		}
 
