@@ -1,14 +1,19 @@
 /*
  * Plain data classes hold interface, IP, ICMP, TCP and UDP counters and table rows, and the static
  * Stack class reads and writes addresses, masks, names, DNS servers, routes, DHCP client ids and
- * service switches. Every Stack getter returns a fixed value regardless of its arguments: null for
- * references, 0 or false for value types, a new default-filled group object, or a one-element
- * array holding one default-filled entry. Setters and the save and factory-default calls do
- * nothing, so a value passed to a setter is never returned by a later get. The classes share no
- * state, and each call builds new objects.
+ * service switches. Each setting has a running value, kept in Stack, and a saved value in the
+ * configuration store (Lormerio.CONFIG); the running value starts as the saved one. The interface
+ * names eth0 and eth1 select the settings of the two interfaces, and any other name has none.
+ * The statistics and tables are new default-filled group objects, or one-element arrays holding
+ * one default-filled entry.
  */
+using Lormerio.CONFIG;
 using Lormerio.Net;
+using System;
+using System.Collections.Generic;
 using System.Net;
+using System.Net.NetworkInformation;
+using System.Text;
 
 namespace Lormerio.Net
 {
@@ -216,84 +221,105 @@ namespace Lormerio.Net
     }
 
     /// <summary>
-    /// Only static members and no fields, so no setting survives between calls.
+    /// A getter with runtime true gives the running value, with runtime false the saved one; null or
+    /// 0 where there is none. A setter sets the running value, and with save true the saved one too.
     /// </summary>
     public class Stack
     {
 	/// <summary>
-	/// Returns null for every interface, with runtime true or false, so dereference the result only
-	/// after a null check.
+	/// The saved network settings, which SetNetFactoryDefaults deletes.
 	/// </summary>
+	private static readonly ConfigurationVariable[] _NetVariables = {
+		ConfigurationVariable.IPAddress0, ConfigurationVariable.IPAddress1, ConfigurationVariable.IPNetmask0,
+		ConfigurationVariable.IPNetmask1, ConfigurationVariable.IPGateway0, ConfigurationVariable.DNSDomain,
+		ConfigurationVariable.DNS0, ConfigurationVariable.DNS1, ConfigurationVariable.HostName,
+		ConfigurationVariable.DHCPClientID0, ConfigurationVariable.DHCPClientID1, ConfigurationVariable.MACAddress0,
+		ConfigurationVariable.MACAddress1, ConfigurationVariable.EnableSNMPServer, ConfigurationVariable.EnableTelnetServer,
+		ConfigurationVariable.EnableFTPServer, ConfigurationVariable.EnableHTTPServer, ConfigurationVariable.DisableDHCPClient };
+
+	private static Dictionary<ConfigurationVariable, byte[]> _Running = new Dictionary<ConfigurationVariable, byte[]>();
+
+	static Stack()
+	{
+		foreach (ConfigurationVariable variable in _NetVariables)
+			_Running[variable] = Get(variable, false);
+	}
+
 	public static IPAddress GetIpAddress(string networkInterface, bool runtime)
 	{
-		return null;
+		return ToAddress(Get(Interface(networkInterface, ConfigurationVariable.IPAddress0, ConfigurationVariable.IPAddress1), runtime));
 	}
 
-	/// <summary>
-	/// With save true or false nothing is stored, and GetIpAddress still returns null.
-	/// </summary>
 	public static void SetIpAddress(string networkInterface, IPAddress ipAddr, bool save)
 	{
+		Set(Interface(networkInterface, ConfigurationVariable.IPAddress0, ConfigurationVariable.IPAddress1), ipAddr.GetAddressBytes(), save);
 	}
 
 	/// <summary>
-	/// Returns 0 for any interface.
+	/// The mask keeps IPAddress.Address's byte order, so new IPAddress(mask) gives the dotted mask.
 	/// </summary>
 	public static uint GetIpMask(string networkInterface, bool runtime)
 	{
-		return 0;
+		byte[] mask = Get(Interface(networkInterface, ConfigurationVariable.IPNetmask0, ConfigurationVariable.IPNetmask1), runtime);
+		return mask == null ? 0 : BitConverter.ToUInt32(mask, 0);
 	}
 
 	public static void SetIpMask(string networkInterface, uint mask, bool save)
 	{
+		Set(Interface(networkInterface, ConfigurationVariable.IPNetmask0, ConfigurationVariable.IPNetmask1), new IPAddress(mask).GetAddressBytes(), save);
 	}
 
 	public static string GetHostName(bool runtime)
 	{
-		return null;
+		return ToName(Get(ConfigurationVariable.HostName, runtime));
 	}
 
 	public static void SetHostName(string hostName, bool save)
 	{
+		Set(ConfigurationVariable.HostName, Encoding.ASCII.GetBytes(hostName), save);
 	}
 
 	public static string GetDomainName(bool runtime)
 	{
-		return null;
+		return ToName(Get(ConfigurationVariable.DNSDomain, runtime));
 	}
 
 	public static void SetDomainName(string domainName, bool save)
 	{
+		Set(ConfigurationVariable.DNSDomain, Encoding.ASCII.GetBytes(domainName), save);
 	}
 
     	/// <summary>
-    	/// The primary and secondary slots both give null.
+    	/// The primary server is DNS0 and the secondary DNS1.
     	/// </summary>
     	public static IPAddress GetDnsServerAddress(DnsServer server, bool runtime)
 	{
-		return null;
+		return ToAddress(Get(server == DnsServer.DnsPrimary ? ConfigurationVariable.DNS0 : ConfigurationVariable.DNS1, runtime));
 	}
 
 	public static void SetDnsServerAddress(DnsServer server, IPAddress dnsServer, bool save)
 	{
+		Set(server == DnsServer.DnsPrimary ? ConfigurationVariable.DNS0 : ConfigurationVariable.DNS1, dnsServer.GetAddressBytes(), save);
 	}
 
 	public static byte[] GetPhysAddress(string networkInterface, bool runtime)
 	{
-		return null;
+		return Get(Interface(networkInterface, ConfigurationVariable.MACAddress0, ConfigurationVariable.MACAddress1), runtime);
 	}
 
 	public static void SetPhysAddress(string networkInterface, byte[] physAddress, bool save)
 	{
+		Set(Interface(networkInterface, ConfigurationVariable.MACAddress0, ConfigurationVariable.MACAddress1), physAddress, save);
 	}
 
 	public static IPAddress GetDefaultRoute(bool runtime)
 	{
-		return null;
+		return ToAddress(Get(ConfigurationVariable.IPGateway0, runtime));
 	}
 
 	public static void SetDefaultRoute(IPAddress ipAddr, bool save)
 	{
+		Set(ConfigurationVariable.IPGateway0, ipAddr.GetAddressBytes(), save);
 	}
 
 	/// <summary>
@@ -371,45 +397,113 @@ namespace Lormerio.Net
 
 	public static byte[] GetDhcpClientId(string networkInterface, bool runtime)
 	{
-		return null;
+		return Get(Interface(networkInterface, ConfigurationVariable.DHCPClientID0, ConfigurationVariable.DHCPClientID1), runtime);
 	}
 
 	public static void SetDhcpClientId(string networkInterface, byte[] clientId, bool save)
 	{
+		Set(Interface(networkInterface, ConfigurationVariable.DHCPClientID0, ConfigurationVariable.DHCPClientID1), clientId, save);
 	}
 
 	/// <summary>
-	/// False for every NetworkService value, including Http.
+	/// The running switch. The servers are off until they are enabled, and DHCP is on until it is
+	/// disabled (DisableDHCPClient).
 	/// </summary>
 	public static bool GetNetworkService(NetworkService service)
 	{
-		return false;
+		byte[] value = Get(ServiceVariable(service), true);
+		return (value != null && value[0] == 1) != (service == NetworkService.Dhcp);
 	}
 
-	/// <summary>
-	/// Has no effect, so GetNetworkService still returns false after enable true.
-	/// </summary>
 	public static void SetNetworkService(NetworkService service, bool enable, bool save)
 	{
+		Set(ServiceVariable(service), new byte[] { (byte)(enable != (service == NetworkService.Dhcp) ? 1 : 0) }, save);
 	}
 
 	/// <summary>
-	/// Returns false for any destination, including null, without sending anything.
+	/// Sends an ICMP echo and answers whether a reply came; false for null.
 	/// </summary>
 	public static bool Ping(IPAddress destination)
 	{
-		return false;
-	}
-
-	public static void SaveNetConfiguration()
-	{
+		using (Ping ping = new Ping())
+			return destination != null && ping.Send(destination).Status == IPStatus.Success;
 	}
 
 	/// <summary>
-	/// Changes nothing, and every getter keeps returning the same fixed values.
+	/// Writes the configuration store to its file.
+	/// </summary>
+	public static void SaveNetConfiguration()
+	{
+		Configuration.Save();
+	}
+
+	/// <summary>
+	/// Deletes the saved network settings; the running values stay until they are set again.
 	/// </summary>
 	public static void SetNetFactoryDefaults()
 	{
+		foreach (ConfigurationVariable variable in _NetVariables)
+			Configuration.Delete(variable);
 	}
+
+	/////////////////////////////////////////////////////////////////////////////
+	#region Private members
+
+	private static ConfigurationVariable Interface(string networkInterface, ConfigurationVariable eth0, ConfigurationVariable eth1)
+	{
+		return networkInterface == "eth0" ? eth0 : networkInterface == "eth1" ? eth1 : ConfigurationVariable.Unknown;
+	}
+
+	private static ConfigurationVariable ServiceVariable(NetworkService service)
+	{
+		switch (service) {
+			case NetworkService.Dhcp:
+				return ConfigurationVariable.DisableDHCPClient;
+			case NetworkService.Snmp:
+				return ConfigurationVariable.EnableSNMPServer;
+			case NetworkService.Telnet:
+				return ConfigurationVariable.EnableTelnetServer;
+			case NetworkService.Ftp:
+				return ConfigurationVariable.EnableFTPServer;
+			case NetworkService.Http:
+				return ConfigurationVariable.EnableHTTPServer;
+		}
+		return ConfigurationVariable.Unknown;
+	}
+
+	/// <summary>
+	/// The running value, or the saved value in the configuration store; null where there is none.
+	/// </summary>
+	private static byte[] Get(ConfigurationVariable variable, bool runtime)
+	{
+		if (runtime)
+			return _Running.GetValueOrDefault(variable);
+		int length = Configuration.GetDataLength(variable);
+		if (length < 0)
+			return null;
+		byte[] value = new byte[length];
+		Configuration.Get(variable, value, 0, length);
+		return value;
+	}
+
+	private static void Set(ConfigurationVariable variable, byte[] value, bool save)
+	{
+		if (variable == ConfigurationVariable.Unknown)
+			return;
+		_Running[variable] = value;
+		if (save)
+			Configuration.Set(variable, value, 0, value.Length);
+	}
+
+	private static IPAddress ToAddress(byte[] address)
+	{
+		return address == null ? null : new IPAddress(address);
+	}
+
+	private static string ToName(byte[] name)
+	{
+		return name == null ? null : Encoding.ASCII.GetString(name);
+	}
+	#endregion Private members
     }
 }
