@@ -1,16 +1,15 @@
 /*
- * Defines a set of heap counters and a GCEx class whose methods return fixed results without
- * reading any real memory statistics. Counters hands back either a new all-zero instance or the
- * caller's own instance untouched, CheckMemory always reports success, and ClearCounters does
- * nothing.
+ * Defines a set of heap counters and a GCEx class that fills them from the CLR of this process,
+ * which stands in for the device's runtime. Counters fills a new instance or the caller's own,
+ * CheckMemory always reports success, and ClearCounters starts the count of collections again.
  */
 using System;
 
 namespace Lormerio.HEAP
 {
 	/// <summary>
-	/// Plain public fields that nothing here ever fills in, so they stay zero unless the caller
-	/// sets them.
+	/// Plain public fields that GCEx.Counters fills. The CLR keeps no count of objects, largest
+	/// object, out-of-memory events or longest pause, so those stay zero.
 	/// </summary>
 	public class GCCounters {
 		/// <summary>
@@ -22,7 +21,7 @@ namespace Lormerio.HEAP
 		/// </summary>
 		public uint OutOfMemoryThrown;
 		/// <summary>
-		/// The number of garbage collections that have occurred since the system started
+		/// The number of garbage collections that have occurred since the counters were last cleared
 		/// </summary>
 		public uint GarbageCollects;
 		/// <summary>
@@ -58,6 +57,11 @@ namespace Lormerio.HEAP
 	public class GCEx
 	{
 		/// <summary>
+		/// GC.CollectionCount(0) when the counters were last cleared.
+		/// </summary>
+		private static int _CollectsCleared;
+
+		/// <summary>
 		/// The extensive flag is ignored.
 		/// </summary>
 		public static bool CheckMemory(bool extensive) {
@@ -69,7 +73,11 @@ namespace Lormerio.HEAP
 		/// <param name="counters">container for counters</param>
 		/// <returns>copy of GC memory counters</returns>
 		public static GCCounters Counters(GCCounters counters) {
-			// Returns the same object it was given, unchanged, not a copy.
+			// Fills the object it was given and returns it, not a copy.
+			GCMemoryInfo info = GC.GetGCMemoryInfo();
+			counters.GarbageCollects = (uint)(GC.CollectionCount(0) - _CollectsCleared);
+			counters.TotalMemory = (uint)Math.Min(GC.GetTotalMemory(false), uint.MaxValue);
+			counters.TotalMemoryAvailable = (uint)Math.Min(info.TotalAvailableMemoryBytes - info.HeapSizeBytes, uint.MaxValue);
 			return counters;
 		}
 		
@@ -78,13 +86,13 @@ namespace Lormerio.HEAP
 		/// </summary>
 		/// <returns>copy of GC memory counters</returns>
 		public static GCCounters Counters() {
-			// Every field is zero.
-			return new GCCounters();
+			return Counters(new GCCounters());
 		}
 		
 
 		/// Clear counters.
 		public static void ClearCounters() {
+			_CollectsCleared = GC.CollectionCount(0);
 		}
 	}
 }

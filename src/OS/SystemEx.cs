@@ -1,9 +1,13 @@
 /*
- * Offers a thread-monitoring and preemption API in which every method returns a fixed value.
- * BlockPreemption and UnblockPreemption do nothing, so code between them gets no atomicity.
- * Because GetFirstThreadID returns 0 and GetNextThreadID always returns UnknownThreadID, a loop
- * that walks ids until it meets UnknownThreadID stops after one step.
+ * Offers a thread-monitoring and preemption API over the CLR of this process, which stands in for
+ * the device's runtime. Thread ids are the OS ids of the process's threads, walked in rising order
+ * from GetFirstThreadID until GetNextThreadID answers UnknownThreadID. BlockPreemption and
+ * UnblockPreemption enter and leave one lock for the process, so sections between them never run
+ * at the same time.
  */
+using System.Diagnostics;
+using System.Threading;
+
 namespace Lormerio.OS
 {
 	/// <summary>
@@ -19,10 +23,14 @@ namespace Lormerio.OS
 		/// </summary>
 		public const uint UnknownThreadID = 0xffffffff;
 
+		private static readonly object _Preemption = new object();
+
 		/// Returns the maximum number of threads supported.
 		public static uint MaximumSupportedThreads() {
-			// Always 0, whatever threads are running.
-			return 0;
+			// The most worker threads the CLR will run.
+			int workerThreads, completionPortThreads;
+			ThreadPool.GetMaxThreads(out workerThreads, out completionPortThreads);
+			return (uint)workerThreads;
 		}
 
 		/// <summary>
@@ -36,10 +44,12 @@ namespace Lormerio.OS
 		/// Be sure that every call to BlockPreemption has a corresponding call to UnblockPreemption
 		/// </summary>
 		public static void BlockPreemption() {
+			Monitor.Enter(_Preemption);
 		}
 		
 		/// Unblock preemption.
 		public static void UnblockPreemption() {
+			Monitor.Exit(_Preemption);
 		}
 
 		/// <summary>
@@ -52,21 +62,26 @@ namespace Lormerio.OS
 		/// valid start point)
 		/// </returns>
 		public static uint GetFirstThreadID() {
-			return 0;
+			uint first = GetNextThreadID(0);
+			return first == UnknownThreadID ? UnknownThreadID : first - 1;
 		}
 
 		/// <summary>
-		/// The argument is ignored, so enumeration ends at once.
+		/// The lowest active thread id above threadId, or UnknownThreadID when there is none.
 		/// </summary>
 		public static uint GetNextThreadID(uint threadId) {
-			return UnknownThreadID;
+			uint next = UnknownThreadID;
+			foreach (ProcessThread thread in Process.GetCurrentProcess().Threads)
+				if ((uint)thread.Id > threadId && (uint)thread.Id < next)
+					next = (uint)thread.Id;
+			return next;
 		}
 
 		/// <summary>
-		/// Always 1, never a measured time.
+		/// The microseconds since the system, here this process, started.
 		/// </summary>
 		public static ulong RuntimeMicroseconds() {
-			return 1;
+			return (ulong)((System.DateTime.Now - Process.GetCurrentProcess().StartTime).Ticks / 10);
 		}
 	} // end of class SystemEx
 }

@@ -1,8 +1,12 @@
 /*
- * Presents per-thread name, runtime and timeslice queries that report nothing real. The overloads
- * without arguments forward thread id 0 to the uint overloads, and every numeric query returns 0
- * whatever thread is asked about.
+ * Presents per-thread name, runtime and timeslice queries about the threads of this process, by
+ * their OS ids. The overloads without arguments forward thread id 0, the calling thread, to the
+ * uint overloads, and an id that names no thread answers null or 0.
  */
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.InteropServices;
+
 namespace Lormerio.OS
 {
 	/// <summary>
@@ -15,8 +19,9 @@ namespace Lormerio.OS
 
         /// Retrieve the name/description of the thread currently executing.
 		public static string Name(uint threadID) {
-			// The id is ignored and the same fixed text comes back for every thread.
-			return "Not Supported";
+			// The name the OS keeps for the thread, which .NET sets from Thread.Name.
+			ProcessThread thread = Find(threadID);
+			return thread == null ? null : File.ReadAllText("/proc/self/task/" + thread.Id + "/comm").TrimEnd('\n');
 		}
 
 		/// Equivalent to RuntimeMicroseconds(ThreadID.CurrentThread);
@@ -33,9 +38,8 @@ namespace Lormerio.OS
 		/// <param name="threadId">the thread to inquire about</param>
 		/// <returns>total time, in microseconds, the thread has had operational control since creation (not including sleeping)</returns>
 		public static ulong RuntimeMicroseconds(uint threadId) {
-			// Returns 0 for every thread id, so elapsed-runtime arithmetic built on it always
-			// gives 0.
-			return 0;
+			ProcessThread thread = Find(threadId);
+			return thread == null ? 0 : (ulong)(thread.TotalProcessorTime.Ticks / 10);
 		}
 
 		/// Equivalent to TimesliceMicroseconds(ThreadID.CurrentThread);
@@ -51,10 +55,28 @@ namespace Lormerio.OS
 		/// <param name="threadId">the thread to inquire about</param>
 		/// <returns>designated timeslice in microseconds.  This is 1/100 second by default</returns>
 		public static ulong TimesliceMicroseconds(uint threadId) {
-			// Returns 0 for every thread; callers that divide by this value would divide by zero.
-			return 0;
+			// Nothing on the PC sets another timeslice than the default.
+			return Find(threadId) == null ? 0ul : 10000;
 		}
 		
 		#endregion Public Interface
+
+		#region Private members
+
+		[DllImport("libc")] private static extern int gettid();
+
+		/// <summary>
+		/// The thread with the OS id threadId, where 0 is the calling thread; null when there is none.
+		/// </summary>
+		private static ProcessThread Find(uint threadId) {
+			if (threadId == 0)
+				threadId = (uint)gettid();
+			foreach (ProcessThread thread in Process.GetCurrentProcess().Threads)
+				if ((uint)thread.Id == threadId)
+					return thread;
+			return null;
+		}
+
+		#endregion Private members
 	} // End of class ThreadEx
 }
