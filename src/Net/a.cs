@@ -4,15 +4,19 @@
  * service switches. Each setting has a running value, kept in Stack, and a saved value in the
  * configuration store (Lormerio.CONFIG); the running value starts as the saved one. The interface
  * names eth0 and eth1 select the settings of the two interfaces, and any other name has none.
- * The statistics and tables are new default-filled group objects, or one-element arrays holding
- * one default-filled entry.
+ * The statistics and tables are read from the PC's own stack through
+ * System.Net.NetworkInformation, in new objects on each call; figures past uint's range are cut to
+ * fit, and those that .NET can't give on Linux stay 0. A uint address or mask keeps
+ * IPAddress.Address's byte order.
  */
 using Lormerio.CONFIG;
 using Lormerio.Net;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Text;
 
 namespace Lormerio.Net
@@ -30,7 +34,7 @@ namespace Lormerio.Net
 	public uint ifMtu;
 	public uint ifSpeed;
 	/// <summary>
-	/// Null in every entry GetIfTable returns, so check it before reading its Length.
+	/// Empty for an interface without one, such as loopback.
 	/// </summary>
 	public byte[] ifPhysAddress;
 	/// <summary>
@@ -327,72 +331,171 @@ namespace Lormerio.Net
 	/// </summary>
 	public static IfGroup GetIfInfo()
 	{
-		return new IfGroup();
+		return new IfGroup { ifNumber = (uint)NetworkInterface.GetAllNetworkInterfaces().Length };
 	}
 
 	/// <summary>
-	/// Always one entry whose fields are all default, for example ifIndex 0 and ifDescr null, so a
-	/// loop over the table runs exactly once.
+	/// One entry for each interface. An interface is administratively up unless it is down.
 	/// </summary>
 	public static IfEntry[] GetIfTable()
 	{
-		IfEntry entry = new IfEntry();
-		return new IfEntry[] {entry};
+		List<IfEntry> table = new List<IfEntry>();
+		foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces()) {
+			IPv4InterfaceStatistics stats = nic.GetIPv4Statistics();
+			table.Add(new IfEntry {
+				ifIndex = Index(nic), ifName = nic.Name, ifDescr = nic.Description, ifType = (uint)nic.NetworkInterfaceType,
+				ifMtu = (uint)nic.GetIPProperties().GetIPv4Properties().Mtu, ifSpeed = Cut(nic.Speed),
+				ifPhysAddress = nic.GetPhysicalAddress().GetAddressBytes(),
+				ifAdminStatus = nic.OperationalStatus == OperationalStatus.Down ? IfAdminStatus.Down : IfAdminStatus.Up,
+				ifOperStatus = (IfOperStatus)nic.OperationalStatus,
+				ifInOctets = Cut(stats.BytesReceived), ifInUcastPkts = Cut(stats.UnicastPacketsReceived),
+				ifInNUcastPkts = Cut(stats.NonUnicastPacketsReceived), ifInDiscards = Cut(stats.IncomingPacketsDiscarded),
+				ifInErrors = Cut(stats.IncomingPacketsWithErrors), ifOutOctets = Cut(stats.BytesSent),
+				ifOutUcastPkts = Cut(stats.UnicastPacketsSent), ifOutDiscards = Cut(stats.OutgoingPacketsDiscarded),
+				ifOutErrors = Cut(stats.OutgoingPacketsWithErrors), ifOutQLen = Cut(stats.OutputQueueLength) });
+		}
+		return table.ToArray();
 	}
 
 	public static IpGroup GetIpInfo()
 	{
-		return new IpGroup();
+		IPGlobalStatistics ip = IPGlobalProperties.GetIPGlobalProperties().GetIPv4GlobalStatistics();
+		return new IpGroup {
+			ipForwarding = ip.ForwardingEnabled ? IpForwarding.Forwarding : IpForwarding.NotForwarding,
+			ipDefaultTTL = Cut(ip.DefaultTtl), ipInReceives = Cut(ip.ReceivedPackets),
+			ipInHdrErrors = Cut(ip.ReceivedPacketsWithHeadersErrors), ipInAddrErrors = Cut(ip.ReceivedPacketsWithAddressErrors),
+			ipForwDatagrams = Cut(ip.ReceivedPacketsForwarded), ipInUnknownProtos = Cut(ip.ReceivedPacketsWithUnknownProtocol),
+			ipInDiscards = Cut(ip.ReceivedPacketsDiscarded), ipInDelivers = Cut(ip.ReceivedPacketsDelivered),
+			ipOutRequests = Cut(ip.OutputPacketRequests), ipOutDiscards = Cut(ip.OutputPacketsDiscarded),
+			ipOutNoRoutes = Cut(ip.OutputPacketsWithNoRoute), ipReasmTimeout = Cut(ip.PacketReassemblyTimeout),
+			ipReasmReqds = Cut(ip.PacketReassembliesRequired), ipReasmOKs = Cut(ip.PacketsReassembled),
+			ipReasmFails = Cut(ip.PacketReassemblyFailures), ipFragOKs = Cut(ip.PacketsFragmented),
+			ipFragFails = Cut(ip.PacketFragmentFailures) };
 	}
 
+	/// <summary>
+	/// Each IPv4 unicast address with its mask and its interface's index.
+	/// </summary>
 	public static IpAddrEntry[] GetIpAddrTable()
 	{
-		IpAddrEntry entry = new IpAddrEntry();
-		return new IpAddrEntry[] {entry};
+		List<IpAddrEntry> table = new List<IpAddrEntry>();
+		foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
+			foreach (UnicastIPAddressInformation address in nic.GetIPProperties().UnicastAddresses)
+				if (address.Address.AddressFamily == AddressFamily.InterNetwork)
+					table.Add(new IpAddrEntry { ipAdEntAddr = ToUInt(address.Address), ipAdEntNetMask = ToUInt(address.IPv4Mask), ipAdEntIfIndex = Index(nic) });
+		return table.ToArray();
 	}
 
+	/// <summary>
+	/// The neighbour (ARP) cache where the OS shows it (/proc/net/arp on Linux); no entries where it
+	/// does not.
+	/// </summary>
 	public static IpNetToMediaEntry[] GetIpNetToMediaTable()
 	{
-		IpNetToMediaEntry entry = new IpNetToMediaEntry();
-		return new IpNetToMediaEntry[] {entry};
+		List<IpNetToMediaEntry> table = new List<IpNetToMediaEntry>();
+		if (!File.Exists("/proc/net/arp"))
+			return table.ToArray();
+		NetworkInterface[] nics = NetworkInterface.GetAllNetworkInterfaces();
+		string[] lines = File.ReadAllLines("/proc/net/arp");
+		// Past the heading: IP address, HW type, Flags (2 complete, 4 permanent), HW address, Mask, Device.
+		for (int i = 1; i < lines.Length; i++) {
+			string[] fields = lines[i].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			int flags = Convert.ToInt32(fields[2], 16);
+			table.Add(new IpNetToMediaEntry {
+				ipNetToMediaIfIndex = Index(Array.Find(nics, nic => nic.Name == fields[5])),
+				ipNetToMediaPhysAddress = PhysicalAddress.Parse(fields[3]).GetAddressBytes(),
+				ipNetToMediaNetAddress = ToUInt(IPAddress.Parse(fields[0])),
+				ipNetToMediaType = (flags & 4) != 0 ? IpNetToMediaType.Static : (flags & 2) != 0 ? IpNetToMediaType.Dynamic : IpNetToMediaType.Invalid });
+		}
+		return table.ToArray();
 	}
 
 	public static IcmpGroup GetIcmpInfo()
 	{
-		return new IcmpGroup();
+		IcmpV4Statistics icmp = IPGlobalProperties.GetIPGlobalProperties().GetIcmpV4Statistics();
+		return new IcmpGroup {
+			icmpInMsgs = Cut(icmp.MessagesReceived), icmpInErrors = Cut(icmp.ErrorsReceived),
+			icmpInDestUnreachs = Cut(icmp.DestinationUnreachableMessagesReceived), icmpInTimeExcds = Cut(icmp.TimeExceededMessagesReceived),
+			icmpInParmProbs = Cut(icmp.ParameterProblemsReceived), icmpInSrcQuenchs = Cut(icmp.SourceQuenchesReceived),
+			icmpInRedirects = Cut(icmp.RedirectsReceived), icmpInEchos = Cut(icmp.EchoRequestsReceived),
+			icmpInEchoReps = Cut(icmp.EchoRepliesReceived), icmpInTimestamps = Cut(icmp.TimestampRequestsReceived),
+			icmpInTimestampReps = Cut(icmp.TimestampRepliesReceived), icmpInAddrMasks = Cut(icmp.AddressMaskRequestsReceived),
+			icmpInAddrMaskReps = Cut(icmp.AddressMaskRepliesReceived), icmpOutMsgs = Cut(icmp.MessagesSent),
+			icmpOutErrors = Cut(icmp.ErrorsSent), icmpOutDestUnreachs = Cut(icmp.DestinationUnreachableMessagesSent),
+			icmpOutTimeExcds = Cut(icmp.TimeExceededMessagesSent), icmpOutParmProbs = Cut(icmp.ParameterProblemsSent),
+			icmpOutSrcQuenchs = Cut(icmp.SourceQuenchesSent), icmpOutRedirects = Cut(icmp.RedirectsSent),
+			icmpOutEchos = Cut(icmp.EchoRequestsSent), icmpOutEchoReps = Cut(icmp.EchoRepliesSent),
+			icmpOutTimestamps = Cut(icmp.TimestampRequestsSent), icmpOutTimestampReps = Cut(icmp.TimestampRepliesSent),
+			icmpOutAddrMasks = Cut(icmp.AddressMaskRequestsSent), icmpOutAddrMaskReps = Cut(icmp.AddressMaskRepliesSent) };
 	}
 
 	public static IpForwardGroup GetIpForwardInfo()
 	{
-		return new IpForwardGroup();
+		return new IpForwardGroup { ipCidrRouteNumber = (uint)GetIpForwardTable().Length };
 	}
 
+	/// <summary>
+	/// For each interface, its connected networks (Local) and its gateways as default routes (Remote).
+	/// </summary>
 	public static IpForwardEntry[] GetIpForwardTable()
 	{
-		IpForwardEntry entry = new IpForwardEntry();
-		return new IpForwardEntry[] {entry};
+		List<IpForwardEntry> table = new List<IpForwardEntry>();
+		foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces()) {
+			IPInterfaceProperties ip = nic.GetIPProperties();
+			foreach (UnicastIPAddressInformation address in ip.UnicastAddresses)
+				if (address.Address.AddressFamily == AddressFamily.InterNetwork)
+					table.Add(new IpForwardEntry { ipCidrRouteDest = ToUInt(address.Address) & ToUInt(address.IPv4Mask), ipCidrRouteMask = ToUInt(address.IPv4Mask),
+						ipCidrRouteIfIndex = Index(nic), ipCidrRouteType = IpCidrRouteType.Local });
+			foreach (GatewayIPAddressInformation gateway in ip.GatewayAddresses)
+				if (gateway.Address.AddressFamily == AddressFamily.InterNetwork)
+					table.Add(new IpForwardEntry { ipCidrRouteNextHop = ToUInt(gateway.Address), ipCidrRouteIfIndex = Index(nic), ipCidrRouteType = IpCidrRouteType.Remote });
+		}
+		return table.ToArray();
 	}
 
 	public static TcpGroup GetTcpInfo()
 	{
-		return new TcpGroup();
+		TcpStatistics tcp = IPGlobalProperties.GetIPGlobalProperties().GetTcpIPv4Statistics();
+		return new TcpGroup {
+			tcpMaxConn = Cut(tcp.MaximumConnections), tcpAttemptFails = Cut(tcp.FailedConnectionAttempts),
+			tcpEstabResets = Cut(tcp.ResetConnections), tcpCurrEstab = Cut(tcp.CurrentConnections),
+			tcpInSegs = Cut(tcp.SegmentsReceived), tcpOutSegs = Cut(tcp.SegmentsSent),
+			tcpRetransSegs = Cut(tcp.SegmentsResent), tcpInErrs = Cut(tcp.ErrorsReceived) };
 	}
 
+	/// <summary>
+	/// The IPv4 listeners (Listen) and connections.
+	/// </summary>
 	public static TcpConnEntry[] GetTcpConnTable()
 	{
-		TcpConnEntry entry = new TcpConnEntry();
-		return new TcpConnEntry[] {entry};
+		IPGlobalProperties properties = IPGlobalProperties.GetIPGlobalProperties();
+		List<TcpConnEntry> table = new List<TcpConnEntry>();
+		foreach (IPEndPoint listener in properties.GetActiveTcpListeners())
+			if (IsIPv4(listener))
+				table.Add(new TcpConnEntry { tcpConnState = TcpConnState.Listen, tcpConnLocalAddress = ToUInt(listener.Address), tcpConnLocalPort = (uint)listener.Port });
+		foreach (TcpConnectionInformation connection in properties.GetActiveTcpConnections())
+			if (IsIPv4(connection.LocalEndPoint))
+				table.Add(new TcpConnEntry {
+					// TcpState numbers Closing and LastAck the other way round.
+					tcpConnState = connection.State == TcpState.Closing ? TcpConnState.Closing : connection.State == TcpState.LastAck ? TcpConnState.LastAck : (TcpConnState)connection.State,
+					tcpConnLocalAddress = ToUInt(connection.LocalEndPoint.Address), tcpConnLocalPort = (uint)connection.LocalEndPoint.Port,
+					tcpConnRemAddress = ToUInt(connection.RemoteEndPoint.Address), tcpConnRemPort = (uint)connection.RemoteEndPoint.Port });
+		return table.ToArray();
 	}
 
 	public static UdpGroup GetUdpInfo()
 	{
-		return new UdpGroup();
+		UdpStatistics udp = IPGlobalProperties.GetIPGlobalProperties().GetUdpIPv4Statistics();
+		return new UdpGroup { udpInDatagrams = Cut(udp.DatagramsReceived), udpInErrors = Cut(udp.IncomingDatagramsWithErrors), udpOutDatagrams = Cut(udp.DatagramsSent) };
 	}
 
 	public static UdpEntry[] GetUdpTable()
 	{
-		UdpEntry entry = new UdpEntry();
-		return new UdpEntry[] {entry};
+		List<UdpEntry> table = new List<UdpEntry>();
+		foreach (IPEndPoint listener in IPGlobalProperties.GetIPGlobalProperties().GetActiveUdpListeners())
+			if (IsIPv4(listener))
+				table.Add(new UdpEntry { udpLocalAddress = ToUInt(listener.Address), udpLocalPort = (uint)listener.Port });
+		return table.ToArray();
 	}
 
 	public static byte[] GetDhcpClientId(string networkInterface, bool runtime)
@@ -448,6 +551,29 @@ namespace Lormerio.Net
 
 	/////////////////////////////////////////////////////////////////////////////
 	#region Private members
+
+	private static uint Index(NetworkInterface nic)
+	{
+		return (uint)nic.GetIPProperties().GetIPv4Properties().Index;
+	}
+
+	private static uint Cut(long figure)
+	{
+		return (uint)Math.Clamp(figure, 0, uint.MaxValue);
+	}
+
+	/// <summary>
+	/// An IPv4 address, or one mapped into IPv6, in IPAddress.Address's byte order.
+	/// </summary>
+	private static uint ToUInt(IPAddress address)
+	{
+		return BitConverter.ToUInt32(address.MapToIPv4().GetAddressBytes(), 0);
+	}
+
+	private static bool IsIPv4(IPEndPoint endPoint)
+	{
+		return endPoint.AddressFamily == AddressFamily.InterNetwork || endPoint.Address.IsIPv4MappedToIPv6;
+	}
 
 	private static ConfigurationVariable Interface(string networkInterface, ConfigurationVariable eth0, ConfigurationVariable eth1)
 	{
