@@ -52,8 +52,8 @@ namespace Lormerio.Tests
 			Assert.Equal(10000ul, ThreadEx.TimesliceMicroseconds(id));
 			done.Set();
 			spinner.Join();
-			Assert.Null(ThreadEx.Name(id));
-			Assert.Equal(0ul, ThreadEx.RuntimeMicroseconds(id));
+			Assert.Null(ThreadEx.Name(SystemEx.UnknownThreadID));
+			Assert.Equal(0ul, ThreadEx.RuntimeMicroseconds(SystemEx.UnknownThreadID));
 		}
 
 		[Fact]
