@@ -86,7 +86,7 @@ namespace Lormerio.CONFIG
 			// adding.
 			if (_Table[varID] != null) {
 				// remove the old value so we keep accurate _Size
-				_Table.Remove(varID);
+				Delete(varID);
 			}
 			
 			byte[] val = new byte[length];

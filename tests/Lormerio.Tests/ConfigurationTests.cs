@@ -65,6 +65,8 @@ namespace Lormerio.Tests
 			Assert.Equal(empty - 32, Configuration.SpaceAvailable());
 			Configuration.Set(ConfigurationVariable.DNSDomain, new byte[31], 0, 31);
 			Assert.Equal(empty - 66, Configuration.SpaceAvailable());
+			Configuration.Set(ConfigurationVariable.HostName, new byte[4], 0, 4);
+			Assert.Equal(empty - 40, Configuration.SpaceAvailable());
 		}
 	}
 }
