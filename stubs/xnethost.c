@@ -3,12 +3,12 @@
  * It lets LxRuntime's calls run on the PC: the README's build and test command compiles it with gcc
  * into a shared library named xnethost.axe beside Lormerio.dll. Each entry point computes its
  * answer from its arguments with the meaning of the CIL instruction it is named after; each
- * conversion is C's cast between the named types, as C#'s unchecked cast is. A division by zero
- * stops the process here, where the device raises DivideByZeroException.
+ * conversion that isn't Ovf is C's cast between the named types, as C#'s unchecked cast is. A
+ * division by zero stops the process here, and so does an Ovf operation whose result does not fit
+ * its type (abort), where the device raises DivideByZeroException or OverflowException inside the
+ * CLR, which a native library can't.
  *
  * Left out:
- * - the overflow-checked Ovf operations: the device raises OverflowException inside the CLR, which
- *   a native library can't;
  * - the operations on the device's frames, evaluation stack and exceptions (TryEnter, TryExit,
  *   Throw, Rethrow, EndFinally, InitLocalVariables, ReturnValue, ConstructValue, MdArraySet);
  * - every entry point that takes or answers object, Array, Exception or IAsyncResult: on Linux the
@@ -16,6 +16,7 @@
  */
 #include <math.h>
 #include <stdint.h>
+#include <stdlib.h>
 #include <string.h>
 
 /* bool crosses as a 4-byte int. */
@@ -26,6 +27,9 @@ typedef int32_t BOOL;
 #define COMPARE(name, type, op) BOOL name(type val1, type val2) { return val1 op val2; }
 #define SHIFT(name, type, expr) type name(type val, int32_t shift) { return expr; }
 #define CONV(name, from, to) to name(from val) { return (to)val; }
+#define OVF(name, type, check) type name(type val1, type val2) { type result; if (check(val1, val2, &result)) abort(); return result; }
+/* Adding 0 with a result of the target type checks that the value fits it. */
+#define CONV_OVF(name, from, to) to name(from val) { to result; if (__builtin_add_overflow(val, 0, &result)) abort(); return result; }
 #define LOAD(name, type) type name(const void *address) { return *(const type *)address; }
 
 #define INTEGER(size, type, utype) \
@@ -44,6 +48,12 @@ typedef int32_t BOOL;
 	type AddI##size(type val1, type val2) { return (type)((utype)val1 + (utype)val2); } \
 	type SubI##size(type val1, type val2) { return (type)((utype)val1 - (utype)val2); } \
 	type MulI##size(type val1, type val2) { return (type)((utype)val1 * (utype)val2); } \
+	OVF(AddOvfI##size, type, __builtin_add_overflow) \
+	OVF(AddOvfU##size, utype, __builtin_add_overflow) \
+	OVF(SubOvfI##size, type, __builtin_sub_overflow) \
+	OVF(SubOvfU##size, utype, __builtin_sub_overflow) \
+	OVF(MulOvfI##size, type, __builtin_mul_overflow) \
+	OVF(MulOvfU##size, utype, __builtin_mul_overflow) \
 	BINARY(DivI##size, type, /) \
 	BINARY(DivU##size, utype, /) \
 	BINARY(RemI##size, type, %) \
@@ -92,6 +102,18 @@ CONV(ConvI4ToI2, int32_t, int16_t)
 CONV(ConvI4ToI1, int32_t, int8_t)
 CONV(ConvU4ToU2, uint32_t, uint16_t)
 CONV(ConvU4ToU1, uint32_t, uint8_t)
+CONV_OVF(ConvOvfI4ToI1, int32_t, int8_t)
+CONV_OVF(ConvOvfI4ToU1, int32_t, uint8_t)
+CONV_OVF(ConvOvfI4ToI2, int32_t, int16_t)
+CONV_OVF(ConvOvfI4ToU2, int32_t, uint16_t)
+CONV_OVF(ConvOvfU4ToI1, uint32_t, int8_t)
+CONV_OVF(ConvOvfU4ToU1, uint32_t, uint8_t)
+CONV_OVF(ConvOvfU4ToI2, uint32_t, int16_t)
+CONV_OVF(ConvOvfU4ToU2, uint32_t, uint16_t)
+CONV_OVF(ConvOvfI8ToI4, int64_t, int32_t)
+CONV_OVF(ConvOvfU8ToU4, uint64_t, uint32_t)
+CONV_OVF(ConvOvfU8ToI8, uint64_t, int64_t)
+CONV_OVF(ConvOvfI8ToU8, int64_t, uint64_t)
 
 /* A malloc'd copy, which the CLR's marshaller frees. */
 char *LoadString(const char *src) { return strdup(src); }

@@ -17,6 +17,8 @@ namespace Lormerio.Tests
 			Assert.Equal(-1L, LxRuntime.DivI8(-7, 4));
 			Assert.Equal(1.5f, LxRuntime.RemR4(7.5f, 2f));
 			Assert.Equal(0x5678, LxRuntime.ConvI8ToI4(0x1234_0000_5678));
+			Assert.Equal(0xFFFFFFFFu, LxRuntime.AddOvfU4(0xFFFFFFFEu, 1));
+			Assert.Equal(-5, LxRuntime.ConvOvfI8ToI4(-5));
 			Assert.Equal("text", LxRuntime.LoadString("text"));
 
 			IntPtr memory = Marshal.AllocHGlobal(8);
