@@ -156,16 +156,7 @@ namespace Lormerio.IO
 			if (m_handle == null)
 				return iresult;
 
-			while (iresult == 0)
-			{
-				try
-				{
-					iresult = ((RS232)m_handle).Read(count);
-				}
-				catch
-				{
-				}
-			}
+			iresult = ((RS232)m_handle).Read(count);
 
 			for (int i = 0; i < iresult; i++)
 				buffer[offset + i] = ((RS232)m_handle).InputStream[i];
@@ -199,9 +190,10 @@ namespace Lormerio.IO
 		public override int  ReadByte()
 		{
 			if (m_handle == null)
-				return 0;
+				return -1;
 
-			((RS232)m_handle).Read(1);
+			if (((RS232)m_handle).Read(1) == 0)
+				return -1;
 			return ((RS232)m_handle).InputStream[0];
 		}
 

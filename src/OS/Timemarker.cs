@@ -1,8 +1,10 @@
 /*
- * Gives a 32-bit microsecond time mark taken from the local clock and the difference between two
- * marks, allowing for the counter wrapping past zero once between them.
+ * Gives a 32-bit microsecond time mark taken from the PC's steady counter, which setting the clock
+ * does not move, and the difference between two marks, allowing for the counter wrapping past
+ * zero once between them.
  */
 using System;
+using System.Diagnostics;
 
 namespace Lormerio.OS
 {
@@ -16,9 +18,9 @@ namespace Lormerio.OS
 		/// </summary>
 		/// <returns>time in microseconds</returns>
 		public static uint TimemarkMicroseconds() {
-			// DateTime ticks are 100 ns, so dividing by 10 gives microseconds; the cast keeps the
+			// TimeSpan ticks are 100 ns, so dividing by 10 gives microseconds; the cast keeps the
 			// low 32 bits, which wrap about every 71.6 minutes.
-			return (uint) (DateTime.Now.Ticks / 10);
+			return (uint) (Stopwatch.GetElapsedTime(0).Ticks / 10);
 		}
 
 		/// <summary>

@@ -79,6 +79,13 @@ namespace Lormerio.Tests
 			Thread.Sleep(100);
 			m_port.Purge();
 			Assert.False(m_port.DataAvailable);
+			Assert.Equal(-1, m_port.ReadByte());
+			Assert.Equal(0, m_port.Read(new byte[1], 0, 1));
+			m_socat.Kill();
+			m_socat.WaitForExit();
+			m_port.Close();
+			Assert.Throws<UnauthorizedAccessException>(() => m_port.Open());
+			Assert.Throws<InvalidOperationException>(() => m_port.Read(new byte[1], 0, 1));
 		}
 
 		[Fact]
