@@ -81,7 +81,7 @@ namespace Lormerio.OS
 		/// The microseconds since the system, here this process, started.
 		/// </summary>
 		public static ulong RuntimeMicroseconds() {
-			return (ulong)((System.DateTime.Now - Process.GetCurrentProcess().StartTime).Ticks / 10);
+			return (ulong)((System.DateTime.UtcNow - Process.GetCurrentProcess().StartTime.ToUniversalTime()).Ticks / 10);
 		}
 	} // end of class SystemEx
 }
