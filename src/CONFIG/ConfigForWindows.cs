@@ -142,10 +142,10 @@ namespace Lormerio.CONFIG
 
 			// A stored 6-byte value read with length 10 copies and returns 6; reading with length
 			// 4 returns the first 4 bytes.
-			length = (int)Math.Min(val.Length, length);
+			length = Math.Min(val.Length, length);
 
-			Array.Copy(val, 0, data, offset, (int)length);
-			return (int)length;
+			Array.Copy(val, 0, data, offset, length);
+			return length;
 		}
 		
 		/// <summary>

@@ -35,7 +35,7 @@ namespace Lormerio.OS
 			if (oldMark <= recentMark)
 				return recentMark - oldMark;
 			else {
-				return (UInt32) (0xFFFFFFFF - (oldMark - recentMark) + 1);
+				return 0xFFFFFFFF - (oldMark - recentMark) + 1;
 			}
 		}
 
