@@ -3,7 +3,6 @@
  * does not move, and the difference between two marks, allowing for the counter wrapping past
  * zero once between them.
  */
-using System;
 using System.Diagnostics;
 
 namespace Lormerio.OS
